@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChartboostLogic : MonoBehaviour
+{
+    void Start()
+    {
+        ChartboostManager.inst.ShowInterstitial();
+    }
+}

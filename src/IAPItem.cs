@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class IAPItem
+{
+    public string productIdentifier;
+    public string alias;
+    public int amount;
+    public PriceType priceType;
+    public string price;
+    public string iconName;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TileManger : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

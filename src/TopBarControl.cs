@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour at all.
+/// </summary>
+public class TopBarControl : MonoBehaviour 
+{	
+}
