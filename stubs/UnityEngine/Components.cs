@@ -16,13 +16,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in EngineHost.Objects)
-                    if (go.tag == "MainCamera" && go.activeInHierarchy)
-                    {
-                        var cam = go.GetComponent<Camera>();
-                        if (cam != null && cam.enabled) return cam;
-                    }
-                return null;
+                return EngineHost.cameras.FirstOrDefault(c => !c.destroyed && c.tag == "MainCamera" && c.isActiveAndEnabled);
             }
         }
         public Vector3 ScreenToWorldPoint(Vector3 p)

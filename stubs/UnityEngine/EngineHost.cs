@@ -31,7 +31,11 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
+        static readonly string[] loopMessages = { "FixedUpdate", "Update", "LateUpdate", "OnGUI" };
+        static readonly Dictionary<string, List<MonoBehaviour>> receivers = loopMessages.ToDictionary(m => m, m => new List<MonoBehaviour>());
+        internal static readonly List<Camera> cameras = new List<Camera>();
+        static bool anyDestroyed;
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
@@ -58,13 +62,14 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invocations.Clear(); destroyQueue.Clear();
+            objects.Clear(); pendingStart.Clear(); cameras.Clear();
+            foreach (var list in receivers.Values) list.Clear(); coroutines.Clear(); invocations.Clear(); destroyQueue.Clear();
             additive.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear();
             keysHeld.Clear(); keysDown.Clear(); keysPending.Clear(); guiClicks.Clear();
             building = null; buildingTemplate = false; pendingLevel = null; fixedAccumulator = 0;
             mouseDown = tapPending = QuitRequested = false;
             Lines = new List<string>(); Errors = 0; Acceleration = new Vector3(0, 0, -1);
-            Time.Reset(); Random.seed = 0; PlayerPrefs.Reset(); Physics2D.Reset();
+            Time.Reset(); Random.seed = 0; PlayerPrefs.Reset(); Physics2D.Reset(); StandIns.Reset();
             Application.loadedLevelName = ""; Application.targetFrameRate = -1;
         }
 
@@ -94,9 +99,11 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (c is Collider2D col) Physics2D.Add(col);
+            if (c.gameObject.template) return;
+            Physics2D.Added(c);
+            if (c is Camera cam) cameras.Add(cam);
             if (!(c is MonoBehaviour mb)) return;
-            if (!c.gameObject.template) behaviours.Add(mb);
+            foreach (string m in loopMessages) if (FindMethod(mb.GetType(), m) != null) receivers[m].Add(mb);
             if (building != null) { building.Add(c); return; }
             if (c.gameObject.activeInHierarchy) Awaken(mb);
         }
@@ -107,7 +114,10 @@ namespace UnityEngine
             mb.awoken = true;
             Message(mb, "Awake", null);
             if (mb.enabled && mb.gameObject.activeInHierarchy) Message(mb, "OnEnable", null);
+            if (mb.isActiveAndEnabled) QueueStart(mb);
         }
+
+        internal static void QueueStart(MonoBehaviour mb) { if (!mb.started) pendingStart.Add(mb); }
 
         static void AwakenAll(IEnumerable<Component> list)
         {
@@ -134,6 +144,7 @@ namespace UnityEngine
                 if (!mb.gameObject.activeInHierarchy) StopCoroutines(mb, c => true);
                 if (!mb.awoken) { if (mb.gameObject.activeInHierarchy) Awaken(mb); continue; }
                 if (now != pair.Value) Message(mb, now ? "OnEnable" : "OnDisable", null);
+                if (now) QueueStart(mb);
             }
         }
 
@@ -272,7 +283,7 @@ namespace UnityEngine
                     foreach (Component c in t.gameObject.components.ToArray()) DestroyComponent(c);
                 foreach (Transform t in go.transform.Hierarchy()) t.gameObject.destroyed = true;
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                objects.RemoveAll(o => o.destroyed);
+                anyDestroyed = true;
             }
             else if (obj is Component comp)
             {
@@ -291,8 +302,8 @@ namespace UnityEngine
                 Message(mb, "OnDestroy", null);
             }
             c.destroyed = true;
-            if (c is MonoBehaviour b) { behaviours.Remove(b); StopCoroutines(b, x => true); CancelInvoke(b, null); }
-            if (c is Collider2D col) Physics2D.Remove(col);
+            anyDestroyed = true;
+            if (c is MonoBehaviour b) { StopCoroutines(b, x => true); CancelInvoke(b, null); }
         }
 
         static void RunDestroys()
@@ -310,6 +321,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.kept && !o.destroyed).ToList())
                 DestroyNow(go);
+            Cleanup();
             BuildScene(name);
         }
 
@@ -436,12 +448,15 @@ namespace UnityEngine
             keysDown.Clear(); keysDown.UnionWith(keysPending); keysPending.Clear();
             mouseDown = tapPending; tapPending = false;
 
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
-                {
-                    mb.started = true;
-                    Message(mb, "Start", null);
-                }
+            var starting = pendingStart;
+            pendingStart = new List<MonoBehaviour>();
+            foreach (MonoBehaviour mb in starting)
+            {
+                if (mb.destroyed || mb.started) continue;
+                if (!mb.awoken || !mb.isActiveAndEnabled) continue;
+                mb.started = true;
+                Message(mb, "Start", null);
+            }
 
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
@@ -458,6 +473,7 @@ namespace UnityEngine
             guiClicks.Clear();
             ResumeCoroutines(true);
             RunDestroys();
+            Cleanup();
             foreach (AsyncOperation op in additive.ToList())
             {
                 additive.Remove(op);
@@ -472,9 +488,19 @@ namespace UnityEngine
             }
         }
 
+        static void Cleanup()
+        {
+            if (!anyDestroyed) return;
+            anyDestroyed = false;
+            objects.RemoveAll(o => o.destroyed);
+            cameras.RemoveAll(c => c.destroyed);
+            foreach (var list in receivers.Values) list.RemoveAll(mb => mb.destroyed);
+            Physics2D.Cleanup();
+        }
+
         static void Each(string message)
         {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            foreach (MonoBehaviour mb in receivers[message].ToArray())
                 if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) CallCached(mb, message);
         }
     }

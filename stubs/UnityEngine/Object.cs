@@ -223,8 +223,9 @@ namespace UnityEngine
                 if (enabledFlag == value) return;
                 bool was = isActiveAndEnabled;
                 enabledFlag = value;
-                if (this is MonoBehaviour mb && mb.awoken && was != isActiveAndEnabled)
-                    EngineHost.Message(mb, value ? "OnEnable" : "OnDisable", null);
+                if (!(this is MonoBehaviour mb) || !mb.awoken || was == isActiveAndEnabled) return;
+                EngineHost.Message(mb, value ? "OnEnable" : "OnDisable", null);
+                if (value) EngineHost.QueueStart(mb);
             }
         }
         public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
@@ -263,9 +264,11 @@ namespace UnityEngine
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
-        public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        Vector3 localPositionValue, localScaleValue = Vector3.one;
+        Quaternion localRotationValue = Quaternion.identity;
+        public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; Physics2D.Moved(this); } }
+        public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; Physics2D.Moved(this); } }
+        public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; Physics2D.Moved(this); } }
 
         public Transform parent
         {
@@ -281,6 +284,7 @@ namespace UnityEngine
             parentTransform = newParent;
             if (newParent != null) newParent.children.Add(this);
             if (worldPositionStays) { position = pos; rotation = rot; }
+            Physics2D.Moved(this);
             EngineHost.ActiveChanged(before);
         }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }

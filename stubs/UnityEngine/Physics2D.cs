@@ -22,6 +22,8 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         internal Vector2 min, max;
+        internal Rigidbody2D body;
+        internal readonly List<long> cells = new List<long>();
         internal readonly int id = ++Physics2D.nextId;
         public Rigidbody2D attachedRigidbody
         {
@@ -101,24 +103,77 @@ namespace UnityEngine
         internal static int nextId;
         const float Cell = 2f;
         static readonly List<Collider2D> colliders = new List<Collider2D>();
+        static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+        static readonly HashSet<Collider2D> moving = new HashSet<Collider2D>();
+        static readonly HashSet<Transform> moved = new HashSet<Transform>();
         static readonly Dictionary<long, List<Collider2D>> grid = new Dictionary<long, List<Collider2D>>();
         static HashSet<long> contacts = new HashSet<long>();
 
-        internal static void Reset() { colliders.Clear(); grid.Clear(); contacts.Clear(); }
-        internal static void Add(Collider2D c) { if (!c.gameObject.template) colliders.Add(c); }
-        internal static void Remove(Collider2D c) { colliders.Remove(c); }
+        internal static void Reset() { colliders.Clear(); bodies.Clear(); moving.Clear(); moved.Clear(); grid.Clear(); contacts.Clear(); }
+        internal static void Added(Component c)
+        {
+            if (c is Collider2D col) colliders.Add(col);
+            else if (c is Rigidbody2D rb) bodies.Add(rb);
+            else return;
+            Moved(c.transform);
+        }
+        internal static void Moved(Transform t) { if (t.gameObject != null && !t.gameObject.template) moved.Add(t); }
+        internal static void Cleanup()
+        {
+            foreach (Collider2D c in colliders.Where(c => c.destroyed)) Regrid(c, false);
+            colliders.RemoveAll(c => c.destroyed);
+            bodies.RemoveAll(b => b.destroyed);
+            moving.RemoveWhere(c => c.destroyed);
+        }
 
         static bool Live(Collider2D c) { return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy; }
         static long Key(int x, int y) { return ((long)x << 32) ^ (uint)y; }
         static int CellOf(float v) { return (int)Math.Floor(v / Cell); }
 
+        /// <summary>Brings the grid up to date with every transform that changed since the last look.</summary>
+        static void Refresh()
+        {
+            if (moved.Count == 0) return;
+            var changed = moved.ToList();
+            moved.Clear();
+            foreach (Transform t in changed)
+            {
+                if (t.destroyed) continue;
+                foreach (Transform d in t.Hierarchy())
+                    foreach (Component comp in d.gameObject.components)
+                        if (comp is Collider2D c && !c.destroyed)
+                        {
+                            c.body = c.attachedRigidbody;
+                            if (c.body != null) moving.Add(c); else moving.Remove(c);
+                            Regrid(c, true);
+                        }
+            }
+        }
+
+        static void Regrid(Collider2D c, bool add)
+        {
+            foreach (long k in c.cells) grid[k].Remove(c);
+            c.cells.Clear();
+            if (!add) return;
+            c.UpdateBounds();
+            for (int x = CellOf(c.min.x); x <= CellOf(c.max.x); x++)
+                for (int y = CellOf(c.min.y); y <= CellOf(c.max.y); y++)
+                {
+                    long k = Key(x, y);
+                    if (!grid.TryGetValue(k, out var list)) grid[k] = list = new List<Collider2D>();
+                    list.Add(c);
+                    c.cells.Add(k);
+                }
+        }
+
         static IEnumerable<Collider2D> Near(Vector2 min, Vector2 max)
         {
+            Refresh();
             var seen = new HashSet<Collider2D>();
             for (int x = CellOf(min.x); x <= CellOf(max.x); x++)
                 for (int y = CellOf(min.y); y <= CellOf(max.y); y++)
                     if (grid.TryGetValue(Key(x, y), out var list))
-                        foreach (Collider2D c in list)
+                        foreach (Collider2D c in list.ToArray())
                             if (seen.Add(c) && Live(c)) yield return c;
         }
 
@@ -129,13 +184,10 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var bodies = new HashSet<Rigidbody2D>();
-            var live = colliders.Where(Live).ToList();
-            foreach (Collider2D c in live) { var rb = c.attachedRigidbody; if (rb != null) bodies.Add(rb); }
-            foreach (Rigidbody2D rb in bodies)
+            foreach (Rigidbody2D rb in bodies.ToArray())
             {
                 if (rb.destroyed || !rb.gameObject.activeInHierarchy) continue;
-                if (!rb.isKinematic)
+                if (!rb.isKinematic && (rb.velocity.x != 0 || rb.velocity.y != 0 || rb.force.x != 0 || rb.force.y != 0))
                 {
                     rb.velocity += rb.force * (dt / Math.Max(rb.mass, 1e-4f));
                     rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
@@ -143,29 +195,16 @@ namespace UnityEngine
                 }
                 rb.force = Vector2.zero;
             }
-
-            grid.Clear();
-            foreach (Collider2D c in live)
-            {
-                c.UpdateBounds();
-                for (int x = CellOf(c.min.x); x <= CellOf(c.max.x); x++)
-                    for (int y = CellOf(c.min.y); y <= CellOf(c.max.y); y++)
-                    {
-                        long k = Key(x, y);
-                        if (!grid.TryGetValue(k, out var list)) grid[k] = list = new List<Collider2D>();
-                        list.Add(c);
-                    }
-            }
+            Refresh();
 
             var now = new HashSet<long>();
             var events = new List<Action>();
-            foreach (Collider2D a in live)
+            foreach (Collider2D a in moving.ToList())
             {
-                Rigidbody2D ra = a.attachedRigidbody;
-                if (ra == null) continue;
-                foreach (Collider2D b in Near(a.min, a.max))
+                if (!Live(a)) continue;
+                foreach (Collider2D b in Near(a.min, a.max).ToList())
                 {
-                    if (b == a || b.attachedRigidbody == ra || !Overlap(a, b)) continue;
+                    if (b == a || b.body == a.body || !Overlap(a, b)) continue;
                     Collider2D first = a.id < b.id ? a : b, second = a.id < b.id ? b : a;
                     long key = ((long)first.id << 32) | (uint)second.id;
                     if (!now.Add(key)) continue;
@@ -185,7 +224,7 @@ namespace UnityEngine
 
         static Collision2D Hit(Collider2D self, Collider2D other)
         {
-            Rigidbody2D ro = other.attachedRigidbody, rs = self.attachedRigidbody;
+            Rigidbody2D ro = other.body, rs = self.body;
             Vector2 vo = ro == null ? Vector2.zero : ro.velocity, vs = rs == null ? Vector2.zero : rs.velocity;
             return new Collision2D { collider = other, gameObject = ro != null ? ro.gameObject : other.gameObject, relativeVelocity = vo - vs };
         }
@@ -194,7 +233,7 @@ namespace UnityEngine
         {
             if (!Live(target)) return;
             var receivers = new List<GameObject> { target.gameObject };
-            Rigidbody2D rb = target.attachedRigidbody;
+            Rigidbody2D rb = target.body;
             if (rb != null && rb.gameObject != target.gameObject) receivers.Add(rb.gameObject);
             foreach (GameObject go in receivers)
                 foreach (Component c in go.components.ToArray())
