@@ -319,6 +319,7 @@ namespace UnityEngine
         // ---- scenes ----
         public static void LoadScene(string name)
         {
+            if (!scenes.ContainsKey(name)) { BuildScene(name); return; }
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.kept && !o.destroyed).ToList())
                 DestroyNow(go);
             Cleanup();
@@ -404,7 +405,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || t == typeof(MonoBehaviour) || t == typeof(Behaviour)) continue;
+                    if (f.IsInitOnly || t == typeof(MonoBehaviour) || t == typeof(Behaviour)) continue;
                     if (!(stub || t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                     object value = f.GetValue(from);
                     if (value is Object o) value = map.TryGetValue(o, out Object m) ? m : o;
