@@ -44,6 +44,7 @@ public static class Commands
     static string Run(string[] w, string rest)
     {
         string result = "";
+        if (w[0] == "click" || w[0] == "tab" || w[0] == "slot" || w[0] == "send") { EngineHost.Tap(); EngineHost.Step(); } // a button is a touch too
         switch (w[0])
         {
             case "wait": EngineHost.Run(Num(w[1])); return "";
@@ -74,7 +75,6 @@ public static class Commands
             case "quit": Application.Quit(); return "";
             default: throw new Exception("unknown command; commands: wait press release tap click tab slot send answer debug show load quit");
         }
-        if (w[0] == "click" || w[0] == "tab" || w[0] == "slot" || w[0] == "send") EngineHost.Tap(); // a button is a touch too
         EngineHost.Step();
         return result;
     }
