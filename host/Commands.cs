@@ -44,7 +44,8 @@ public static class Commands
     static string Run(string[] w, string rest)
     {
         string result = "";
-        if (w[0] == "click" || w[0] == "tab" || w[0] == "slot" || w[0] == "send") { EngineHost.Tap(); EngineHost.Step(); } // a button is a touch too
+        // a button is a touch too, but letting go of a held button is not a new one
+        if (w[0] == "click" && !w[2].EndsWith("Release") || w[0] == "tab" || w[0] == "slot" || w[0] == "send") { EngineHost.Tap(); EngineHost.Step(); }
         switch (w[0])
         {
             case "wait": EngineHost.Run(Num(w[1])); return "";
@@ -184,6 +185,7 @@ public static class Commands
         string fonts = string.Join(" ", Live<LabelControl>().Select(l => l.GetComponent<UILabel>().trueTypeFont).Where(f => f != null)
             .Select(f => f.fontNames.FirstOrDefault() ?? f.name).Distinct());
         if (fonts != "") lines.Add("fonts: " + fonts);
+        if (EngineHost.guiLabels.Count > 0) lines.Add("overlay: " + string.Join(" ", EngineHost.guiLabels));
         DrillerControl d = Live<DrillerControl>().FirstOrDefault();
         if (d != null)
             lines.Add("rig: heat=" + Text(d.CurrentHeat) + "/" + DrillerControl.MaxHeat + " ore=" + d.CurrentOre + " sum=" + d.SumOre + " distance=" + d.Distance

@@ -130,13 +130,14 @@ static class GameScene
         reward.shareBubble = Obj("ShareBubble", reward.transform);
         NoMoney(pc);
 
-        // Terrain: 20x20 cells, three columns (x -30..29) from the surface down to depth 600; one temple cell on the rig's path.
+        // Terrain: 20x20 cells, three columns (x -30..29) from the surface down to depth 600 (ice below 300); one temple cell on the rig's path.
         for (int row = 1; row <= 30; row++)
             for (int col = -1; col <= 1; col++)
             {
                 TerrainGenerationCell cell = Obj("Cell", null, typeof(TerrainGenerationCell)).At(col * 20 - 10, -20 * row).GetComponent<TerrainGenerationCell>();
                 cell.IsTemple = row == 5 && col == 0;
-                cell.stoneName = TileName.Stone;
+                cell.dirtName = row > 15 ? TileName.Ice : TileName.Dirt;
+                cell.stoneName = row > 15 ? TileName.HardIce : TileName.Stone;
             }
     }
 }

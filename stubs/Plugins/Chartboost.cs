@@ -1,4 +1,5 @@
-// Stand-in for the Chartboost ad plug-in (CBBinding, CBManager): caches an interstitial and "shows" it on the console.
+// Stand-in for the Chartboost ad plug-in (CBBinding, CBManager): caches an interstitial and "shows" it on the console,
+// caching the next one after each show.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,9 +33,9 @@ namespace Chartboost
 
         public static void showInterstitial(string location)
         {
-            cached.Remove(location);
             EngineHost.Print("Interstitial ad shown (" + location + ")");
             CBManager.didShowInterstitialEvent?.Invoke(location);
+            cacheInterstitial(location); // the ad network caches the next one by itself
         }
     }
 }

@@ -144,8 +144,8 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Label(string text, params GUILayoutOption[] options) { EngineHost.guiLabels.Add(text); }
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { EngineHost.guiLabels.Add(text); }
         /// <summary>True once for a click the host queued on this button's text.</summary>
         public static bool Button(string text, params GUILayoutOption[] options) { return EngineHost.guiClicks.Remove(text); }
         public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }

@@ -49,6 +49,8 @@ namespace UnityEngine
         internal static bool mouseDown;
         static bool tapPending;
         internal static readonly List<string> guiClicks = new List<string>();
+        /// <summary>The labels drawn by OnGUI in the last frame.</summary>
+        public static readonly List<string> guiLabels = new List<string>();
 
         class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
 
@@ -62,6 +64,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.destroyed).ToList()) DestroyNow(go);
             objects.Clear(); pendingStart.Clear(); cameras.Clear();
             foreach (var list in receivers.Values) list.Clear(); coroutines.Clear(); invocations.Clear(); destroyQueue.Clear();
             additive.Clear(); scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear();
@@ -470,6 +473,7 @@ namespace UnityEngine
             RunInvocations();
             ResumeCoroutines(false);
             Each("LateUpdate");
+            guiLabels.Clear();
             Each("OnGUI");
             guiClicks.Clear();
             ResumeCoroutines(true);
