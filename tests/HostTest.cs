@@ -33,7 +33,7 @@ public abstract class HostTest : IDisposable
         Run("wait 3");
     }
 
-    /// <summary>Quits as the player does (every object destroyed, so the scripts' static singletons let go), then starts again.</summary>
+    /// <summary>Checks the run so far, then starts again on the same data folder (booting destroys every object, as a quit does).</summary>
     protected void Restart()
     {
         Quit();
@@ -44,7 +44,6 @@ public abstract class HostTest : IDisposable
     {
         string[] bad = EngineHost.Lines.Where(l => l.Contains("Exception") || l.Contains("[Error]") || l.Contains("a temporary one is created")).ToArray();
         int errors = EngineHost.Errors;
-        foreach (GameObject go in EngineHost.Objects.Where(g => g.transform.parent == null).ToList()) UnityEngine.Object.DestroyImmediate(go);
         Assert.True(errors == 0 && bad.Length == 0, errors + " error(s) while the test ran:\n" + string.Join("\n", bad));
     }
 

@@ -320,7 +320,7 @@ public class RunTests : HostTest
     {
         Save(new { Gold = 5000 });
         Play();
-        Assert.InRange((float)typeof(FrameCount).GetField("frameCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Get<FrameCount>()), 29, 31);
+        Assert.Contains(Words("overlay:"), w => w == "frame:29" || w == "frame:30" || w == "frame:31");
         Run("debug Die", "wait 0.1");
         Assert.Contains("heat=500/500", Words("rig:"));
         Assert.NotEmpty(Active("Explosion_Pool"));
