@@ -56,7 +56,7 @@ static class Prefabs
     internal static GameObject DrillHead()
     {
         // The drill head cuts through a trigger edge collider (Tile.OnTriggerStay2D); it takes no module box.
-        GameObject go = Obj("DrillHead", null, typeof(DrillHeadControl), typeof(tk2dSprite), typeof(tk2dSpriteAnimator), typeof(EdgeCollider2D), typeof(AudioSource));
+        GameObject go = Obj("DrillHead", null, typeof(DrillHeadControl), typeof(tk2dSpriteAnimator), typeof(EdgeCollider2D), typeof(AudioSource));
         go.GetComponent<EdgeCollider2D>().isTrigger = true;
         go.GetComponent<DrillHeadControl>().animator = go.GetComponent<tk2dSpriteAnimator>();
         return go;
