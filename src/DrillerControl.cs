@@ -287,15 +287,14 @@ public class DrillerControl : MonoBehaviour
         {
             isInLimit = true;
         }
-        // The A or left arrow key and the TurnRight message both turn by a positive z angle.
-        if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow) || isTurnRight)
+        if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow) || isTurnRight)
         {
             if(isInLimit)
             {
                 myTransform.Rotate(new Vector3(0, 0, rotateSpeed * Time.deltaTime));
             }
         }
-        if (Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.RightArrow) || isTurnLeft)
+        if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow) || isTurnLeft)
         {
             if (isInLimit)
             {

@@ -69,12 +69,17 @@ public class RunTests : HostTest
     {
         Save();
         Play();
-        Run("press a", "wait 0.8");
+        float x = Rig.transform.position.x;
+        Run("press d", "wait 0.8");
         Assert.Equal(43, Rig.transform.localEulerAngles.z, 2);
-        Run("release a", "click InGamePanel BtnTurnLeftPress", "wait 0.2");
+        Assert.True(Rig.transform.position.x > x, "the right key heads the rig right");
+        Run("release d", "click InGamePanel BtnTurnLeftPress", "wait 0.2");
         Assert.InRange(Rig.transform.localEulerAngles.z, 20, 40);
-        Run("click InGamePanel BtnTurnLeftRelease", "press right", "wait 1.5");
+        Run("click InGamePanel BtnTurnLeftRelease", "press left", "wait 1.5");
         Assert.Equal(317, Rig.transform.localEulerAngles.z, 2);
+        x = Rig.transform.position.x;
+        Run("wait 0.5");
+        Assert.True(Rig.transform.position.x < x, "the left key heads the rig left");
     }
 
     [Fact]
