@@ -254,10 +254,6 @@ namespace UnityEngine
         {
             invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Any(i => i.owner == owner && i.method == method);
-        }
 
         static void RunInvocations()
         {

@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public float mass = 1;
-        public float drag;
         public Vector2 velocity;
         public bool isKinematic;
         internal Vector2 force;
@@ -190,7 +189,6 @@ namespace UnityEngine
                 if (!rb.isKinematic && (rb.velocity.x != 0 || rb.velocity.y != 0 || rb.force.x != 0 || rb.force.y != 0))
                 {
                     rb.velocity += rb.force * (dt / Math.Max(rb.mass, 1e-4f));
-                    rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
                     rb.transform.position += (Vector3)(rb.velocity * dt);
                 }
                 rb.force = Vector2.zero;

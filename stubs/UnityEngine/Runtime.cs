@@ -27,7 +27,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, A, D, S, LeftArrow, RightArrow, UpArrow, DownArrow, Escape, Space, Return }
+    public enum KeyCode { A, D, S, LeftArrow, RightArrow, Escape }
 
     public static class Input
     {
@@ -37,8 +37,6 @@ namespace UnityEngine
             {
                 case KeyCode.LeftArrow: return "left";
                 case KeyCode.RightArrow: return "right";
-                case KeyCode.UpArrow: return "up";
-                case KeyCode.DownArrow: return "down";
                 default: return k.ToString().ToLowerInvariant();
             }
         }
@@ -58,8 +56,8 @@ namespace UnityEngine
         public static int sleepTimeout = SleepTimeout.SystemSetting;
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
-    public enum SystemLanguage { Chinese, English, Unknown }
+    public enum RuntimePlatform { Android }
+    public enum SystemLanguage { Chinese, English }
 
     public static class Application
     {
@@ -175,7 +173,6 @@ namespace UnityEngine
         }
         public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static void SetString(string key, string value) { Values[key] = JsonSerializer.SerializeToElement(value); }
-        public static void DeleteAll() { Values.Clear(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 
