@@ -1,4 +1,4 @@
-// Stand-in for NData (namespace EZData): contexts, properties that tell of a change, item collections, the schema/binding marks.
+// Stand-in for NData (namespace EZData): contexts, properties, item collections, the schema/binding marks.
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +11,6 @@ namespace EZData
     public class Property<T>
     {
         T mValue;
-        public event Action OnChange;
 
         public T GetValue()
         {
@@ -20,9 +19,7 @@ namespace EZData
 
         public void SetValue(T value)
         {
-            if (EqualityComparer<T>.Default.Equals(mValue, value)) return;
             mValue = value;
-            if (OnChange != null) OnChange();
         }
     }
 

@@ -8,8 +8,6 @@ public class BetterList<T> : List<T>
 
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f;
-
     public BetterList<Transform> GetChildList()
     {
         BetterList<Transform> list = new BetterList<Transform>();
@@ -19,8 +17,6 @@ public class UIGrid : MonoBehaviour
 
     public void Reposition()
     {
-        BetterList<Transform> list = GetChildList();
-        for (int i = 0; i < list.Count; i++) list[i].localPosition = new Vector3(i * cellWidth, 0f, 0f);
     }
 }
 

@@ -1,7 +1,6 @@
-// Stand-in for the ShareSDK plug-in (namespace cn.sharesdk.unity3d): keeps its settings; the share menu answers
+// Stand-in for the ShareSDK plug-in (namespace cn.sharesdk.unity3d): the share menu answers
 // Success when content["image"] names an existing file, else Fail with an error code and message.
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 namespace cn.sharesdk.unity3d
@@ -15,23 +14,16 @@ namespace cn.sharesdk.unity3d
 
     public static class ShareSDK
     {
-        public static string appKey;
-        public static string callbackObjectName;
-        public static Dictionary<PlatformType, Hashtable> platformConfigs = new Dictionary<PlatformType, Hashtable>();
-
         public static void setCallbackObjectName(string name)
         {
-            callbackObjectName = name;
         }
 
         public static void open(string key)
         {
-            appKey = key;
         }
 
         public static void setPlatformConfig(PlatformType type, Hashtable config)
         {
-            platformConfigs[type] = config;
         }
 
         public static void showShareMenu(PlatformType[] types, Hashtable content, int x, int y, MenuArrowDirection direction, ShareResultEvent resultHandler)

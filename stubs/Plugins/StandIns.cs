@@ -1,7 +1,5 @@
 // Not a stand-in itself: forgets the static state of the stand-ins outside UnityEngine (listeners, plug-in answers),
 // so EngineHost.Reset can start each run clean.
-using cn.sharesdk.unity3d;
-
 public static class StandIns
 {
     public static void Reset()
@@ -20,7 +18,5 @@ public static class StandIns
         GoogleIABManager.purchaseFailedEvent = null;
         EtceteraAndroidManager.alertButtonClickedEvent = null;
         EtceteraAndroid.pendingButtons = null;
-        ShareSDK.appKey = ShareSDK.callbackObjectName = null;
-        ShareSDK.platformConfigs.Clear();
     }
 }

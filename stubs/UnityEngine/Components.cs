@@ -32,7 +32,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool mute, loop;
+        public bool mute;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -62,7 +62,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component { }
 
-    public enum TextureFormat { RGB24, ARGB32, RGBA32 }
+    public enum TextureFormat { RGB24, RGBA32 }
 
     public class Texture2D : Object
     {
@@ -78,8 +78,6 @@ namespace UnityEngine
         }
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-        public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
         public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
         public void Apply() { }
 

@@ -84,15 +84,13 @@ namespace UnityEngine
 
     public struct Ray2D
     {
-        public Vector2 origin, direction;
-        public Ray2D(Vector2 origin, Vector2 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Ray2D(Vector2 origin, Vector2 direction) { }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -250,7 +248,7 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float tmin = 0, tmax = distance;
                 if (!Slab(origin.x, dir.x, c.min.x, c.max.x, ref tmin, ref tmax) || !Slab(origin.y, dir.y, c.min.y, c.max.y, ref tmin, ref tmax)) continue;
-                if (tmin < best) { best = tmin; hit = new RaycastHit2D { collider = c, point = origin + dir * tmin, distance = tmin }; }
+                if (tmin < best) { best = tmin; hit = new RaycastHit2D { collider = c, point = origin + dir * tmin }; }
             }
             return hit;
         }

@@ -83,7 +83,7 @@ namespace UnityEngine
     {
         public static string deviceUniqueIdentifier
         {
-            get { return "device-" + Math.Abs(Environment.MachineName.GetHashCode() % 1000000).ToString("D6"); }
+            get { return "device-" + Environment.MachineName; }
         }
     }
 
@@ -107,7 +107,7 @@ namespace UnityEngine
         public override string ToString() { return text; }
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
     public class Font : Object
     {
         public string[] fontNames = new string[0];

@@ -15,11 +15,8 @@ public class tk2dSprite : MonoBehaviour
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-    public string clipName;
-
     public void Play(string name)
     {
-        clipName = name;
     }
 }
 
