@@ -65,7 +65,7 @@ public static class Commands
                 break;
             case "send":
                 GameObject go = Find(w[1]);
-                MethodInfo m = go.GetComponents<MonoBehaviour>().Select(c => Method(c.GetType(), w[2])).FirstOrDefault(x => x != null);
+                MethodInfo m = go.GetComponents<MonoBehaviour>().Select(c => EngineHost.FindMethod(c.GetType(), w[2])).FirstOrDefault(x => x != null);
                 if (m == null) throw new Exception("no receiver " + w[2]);
                 go.SendMessage(w[2], w.Length > 3 ? Arg(w[3], m.GetParameters()[0].ParameterType) : null, SendMessageOptions.DontRequireReceiver);
                 break;
@@ -80,10 +80,15 @@ public static class Commands
         return result;
     }
 
-    /// <summary>The named object, active ones first.</summary>
+    /// <summary>The named live object, active ones first; null when none.</summary>
+    public static GameObject Named(string name)
+    {
+        return EngineHost.Objects.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+    }
+
     static GameObject Find(string name)
     {
-        GameObject go = EngineHost.Objects.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
+        GameObject go = Named(name);
         if (go == null) throw new Exception("no object " + name);
         return go;
     }
@@ -98,16 +103,6 @@ public static class Commands
         return t.IsEnum ? Enum.Parse(t, s, true) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
     }
 
-    static MethodInfo Method(Type t, string name)
-    {
-        for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-        {
-            MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
-            if (m != null) return m;
-        }
-        return null;
-    }
-
     /// <summary>Calls path (members and [index]es, then a public method) on a component of go or on its Context (bound
     /// commands only while the panel is shown); a button's object also gets OnClick.</summary>
     static string Click(GameObject go, string path, string[] args)
@@ -118,7 +113,7 @@ public static class Commands
             {
                 object target = root;
                 for (int i = 0; i < parts.Length - 1 && target != null; i++) target = Member(target, parts[i]);
-                MethodInfo m = target == null ? null : target.GetType().GetMethods().FirstOrDefault(x => x.Name == parts.Last() && x.GetParameters().Length == args.Length);
+                MethodInfo m = target == null ? null : target.GetType().GetMethods().FirstOrDefault(x => x.Name == parts.Last() && x.GetParameters().Length == args.Length && !(x.IsSpecialName && x.Name.StartsWith("set_")));
                 if (m == null) continue;
                 if (root != c && !Open(c.transform)) throw new Exception(go.name + " is not brought in");
                 ParameterInfo[] ps = m.GetParameters();
@@ -149,7 +144,8 @@ public static class Commands
         return EngineHost.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
     }
 
-    static string SlotList()
+    /// <summary>The extension slots on offer, "x,y" each.</summary>
+    public static string SlotList()
     {
         return string.Join(" ", Live<ExtensionControl>().Select(s => Pos(s.transform)));
     }

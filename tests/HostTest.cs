@@ -52,7 +52,7 @@ public abstract class HostTest : IDisposable
     {
         Boot();
         Run("click MainPanel OnClick_Play");
-        WaitFor(() => Application.loadedLevelName == "Level4" && Obj("Loading") == null, 3);
+        WaitFor(() => Application.loadedLevelName == "Level4" && Commands.Named("Loading") == null, 3);
     }
 
     /// <summary>Runs command lines; returns everything printed meanwhile.</summary>
@@ -88,12 +88,6 @@ public abstract class HostTest : IDisposable
     protected static bool IsOpen(string panel)
     {
         return Words("[").Contains(panel);
-    }
-
-    /// <summary>The named live object, active ones first, as the host's commands find it; null when none.</summary>
-    protected static GameObject Obj(string name)
-    {
-        return EngineHost.Objects.Where(g => g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
     }
 
     protected static T Get<T>() where T : Component

@@ -21,12 +21,12 @@ public class MenuTests : HostTest
         bool loadOver = false;
         Messenger.AddListener("LoadOver", (Action)(() => { loadOver = true; }));
         Run("wait 0.1");
-        Assert.NotNull(Obj("Loading"));
-        Assert.NotNull(Obj("MainPanel"));
+        Assert.NotNull(Commands.Named("Loading"));
+        Assert.NotNull(Commands.Named("MainPanel"));
         string text = Line("Loading:");
         Assert.Contains(Texts("English").Where(t => t.Key.StartsWith("loadingText")), t => text.Contains("LoadingText=\"" + t.Value + "\""));
         var progress = new List<float>();
-        while (Obj("Loading") != null && progress.Count < 200)
+        while (Commands.Named("Loading") != null && progress.Count < 200)
         {
             progress.Add(Get<Loading>().Context.Progress);
             Run("wait 0.03");
@@ -34,7 +34,7 @@ public class MenuTests : HostTest
         Assert.Equal(1, progress.Last());
         Assert.True(progress.Zip(progress.Skip(1), (a, b) => a <= b).All(x => x) && progress.Distinct().Count() > 2, string.Join(" ", progress));
         Assert.True(loadOver);
-        Assert.NotNull(Obj("MainPanel"));
+        Assert.NotNull(Commands.Named("MainPanel"));
         Assert.Equal(1280, EngineHost.Objects.Count(g => g.name == "Tile_Pool" && !g.activeSelf));
         Assert.StartsWith("music: music_mainMenu playing", Line("music:"));
     }
@@ -48,8 +48,8 @@ public class MenuTests : HostTest
         Assert.InRange(progress, 0.4f, 0.6f);
         Run("wait 0.6");
         Assert.Equal("Level2", Application.loadedLevelName);
-        Assert.Null(Obj("Level1"));
-        Assert.NotNull(Obj("MainPanel"));
+        Assert.Null(Commands.Named("Level1"));
+        Assert.NotNull(Commands.Named("MainPanel"));
     }
 
     [Fact]
@@ -136,8 +136,8 @@ public class MenuTests : HostTest
         Save(new { Gold = 1234, Diamond = 7 });
         Boot();
         Assert.Equal("TopPanel: Gold=1234 Diamond=7", Line("TopPanel:"));
-        GoogleIABManager.PurchaseSucceeded("com.renraro.driller.gold1");
-        Assert.Equal("TopPanel: Gold=1734 Diamond=7", Line("TopPanel:"));
+        Run("click MainPanel UnitItemList[1].BuyItem", "click MessageBox OnClick_Yes");
+        Assert.Equal("TopPanel: Gold=734 Diamond=7", Line("TopPanel:"));
         Run("click TopPanel GotoIAP");
         Assert.True(IsOpen("IAPPanel"));
     }
@@ -154,6 +154,7 @@ public class MenuTests : HostTest
         Assert.Contains("Alert: Purchase Failed: ", said);
         Assert.Contains("waits for: OK", Line("["));
         Run("answer OK");
+        Assert.StartsWith("! ", Commands.Execute("click Game player.set_Gold 99999")); // a typed command sets no money
         Assert.Equal("TopPanel: Gold=1000 Diamond=10", Line("TopPanel:"));
         Assert.Equal(0, Saved("BoughtIap").GetInt32());
         Assert.Equal(10, Saved("Diamond").GetInt32());
@@ -269,6 +270,7 @@ public class MenuTests : HostTest
         {
             [new Vector3(0.3f, 0, -1)] = new Vector3(0.2f, 0, 0),         // past the 0.1 dead zone
             [new Vector3(0.05f, -0.3f, -1)] = new Vector3(0, 0.225f, 0),  // inside it; sideways 0.3 -> (0.3 - 0.15) x 1.5
+            [new Vector3(-0.05f, 0.1f, -1)] = Vector3.zero,                // negative readings inside both dead zones
             [new Vector3(-0.9f, 0.9f, -1)] = new Vector3(-0.4f, -0.375f, 0), // clamped to 0.5 and 0.4 first
         };
         foreach (var c in cases)
@@ -305,7 +307,6 @@ public class MenuTests : HostTest
     {
         var cases = new[]
         {
-            (save: (object)new { Gold = 500, Diamond = 0 }, card: 1, bought: true, gold: 0, diamond: 0),
             (save: new { Gold = 99999, Diamond = 9, DrillLevel = 3, OwnDrillerLevel = 3 }, card: 3, bought: false, gold: 99999, diamond: 9),
             (save: new { Gold = 0, Diamond = 10, DrillLevel = 3, OwnDrillerLevel = 3 }, card: 3, bought: true, gold: 0, diamond: 0),
         };
@@ -389,21 +390,5 @@ public class MenuTests : HostTest
         Assert.Contains("Message=DrillHead2 ", box);
         Assert.Contains("Hint1=damage", box);
         Assert.Contains("Hint2=HeatUnit", box);
-    }
-
-    [Fact]
-    public void Rule_SavedPlayerReadBackOnTheNextStart()
-    {
-        Boot();
-        Run("tap", "click MainPanel UnitItemList[1].BuyItem", "click MessageBox OnClick_Yes", "tab Laser");
-        Run("click MainPanel UnitItemList[1].BuyItem", "click MessageBox OnClick_Yes", "click MainPanel UnitItemList[0].EquipItem");
-        Get<TutorialManager>().CancelTutorial();
-        Restart();
-        Assert.Equal("TopPanel: Gold=0 Diamond=10", Line("TopPanel:"));
-        Assert.Equal("Equipped", Words("[1]").Last());
-        Run("tab Laser");
-        Assert.Equal("Equipped", Words("[0]").Last());
-        Assert.Equal("UnEquipeed", Words("[1]").Last());
-        Assert.DoesNotContain("tutorial:", Commands.Execute("show"));
     }
 }

@@ -20,8 +20,7 @@ public class RunTests : HostTest
     /// <summary>The extension slots on offer, "x,y" in order.</summary>
     static string Slots()
     {
-        return string.Join(" ", EngineHost.Objects.Where(g => g.activeInHierarchy && g.GetComponent<ExtensionControl>() != null)
-            .Select(g => g.transform.localPosition.x + "," + g.transform.localPosition.y).OrderBy(s => s));
+        return string.Join(" ", Commands.SlotList().Split(' ', StringSplitOptions.RemoveEmptyEntries).OrderBy(s => s));
     }
 
     /// <summary>Levels up with a slot chosen and a unit icon clicked.</summary>
@@ -208,7 +207,7 @@ public class RunTests : HostTest
         Run("click InGamePanel OnClick_Pause", "click PausePanel OnClick_PlayAgain");
         Assert.Equal(1, Saved("FinishTutorial").GetInt32());
         Assert.Equal("Level4", Get<LoadLevel>().NextLevel);
-        WaitFor(() => Application.loadedLevelName == "Level4" && Obj("Loading") == null, 3);
+        WaitFor(() => Application.loadedLevelName == "Level4" && Commands.Named("Loading") == null, 3);
         Assert.Contains("distance=0", Words("rig:"));
         Assert.Equal(1, Time.timeScale);
     }

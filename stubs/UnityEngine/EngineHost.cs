@@ -153,7 +153,7 @@ namespace UnityEngine
 
         // ---- messages ----
         static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
-        internal static MethodInfo FindMethod(Type type, string name)
+        public static MethodInfo FindMethod(Type type, string name)
         {
             string key = type.FullName + ":" + name;
             if (methodCache.TryGetValue(key, out MethodInfo found)) return found;
