@@ -89,7 +89,13 @@ public class GooglePlayLogic : MonoSingleton<GooglePlayLogic>
 
 		if (tempId != string.Empty)
 		{
-			PlayGameServices.unlockAchievement(tempId, true);
+			// The lower depth achievements are unlocked too, for scores never submitted before.
+			foreach (string id in new string[] { achievementDepth500, achievementDepth1000, achievementDepth1500, achievementDepth2000,
+				achievementDepth2500, achievementDepth5000, achievementDepth8000, achievementDepth10000 })
+			{
+				PlayGameServices.unlockAchievement(id, true);
+				if (id == tempId) break;
+			}
 		}
 	}
 

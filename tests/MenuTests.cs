@@ -186,7 +186,7 @@ public class MenuTests : HostTest
         string first = Run("click MainPanel ClickLeaderBoard");
         Assert.DoesNotContain("Leaderboards:", first);
         Assert.Contains("Leaderboards: LEADERBOARD_MAXIMUM_DEPTH_ID 1200", Run("click MainPanel ClickLeaderBoard"));
-        Assert.Contains("Achievements: ACHIEVEMENT_DEPTH_1000_ID", Run("click MainPanel ClickAchievement"));
+        Assert.Contains("Achievements: ACHIEVEMENT_DEPTH_500_ID, ACHIEVEMENT_DEPTH_1000_ID", Run("click MainPanel ClickAchievement"));
     }
 
     [Fact]
