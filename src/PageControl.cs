@@ -22,10 +22,11 @@ public class PageControl : MonoSingleton<PageControl>
     public UIPlayTween AlertPanelTween;
 
     /// <summary>
-    /// Only the most recently opened panel is remembered, so closing a mask closes that panel,
-    /// whichever mask it belongs to.
+    /// The most recently opened panel, so closing a mask closes that panel; when the second mask
+    /// closes, the panel that was open under it becomes the last panel again.
     /// </summary>
     private UIPlayTween lastPanel;
+    private UIPlayTween panelUnderSecondMask;
     /// <summary>
     /// When set, a click on the mask does not close it; the reward and revive panels set this.
     /// </summary>
@@ -195,10 +196,13 @@ public class PageControl : MonoSingleton<PageControl>
         if (lastPanel != null)
         {
             lastPanel.Play(false);
-            // Resumes time when a tap on the mask closes the pause panel, since
-            // BringPausePanel(false) is not called on that path.
+            // Resumes time and moves the tutorial on when a tap on the mask closes the pause
+            // panel, since BringPausePanel(false) is not called on that path.
             if (lastPanel == PausePanelTween) Time.timeScale = 1;
+            if (lastPanel == PausePanelTween && MonoSingleton<TutorialManager>.inst.CurrentStep == TutorialSteps.step_closePause)
+                MonoSingleton<TutorialManager>.inst.NextStep();
         }
+        if (mask == secondMask) lastPanel = panelUnderSecondMask;
     }
 
     /// <summary>
@@ -214,6 +218,7 @@ public class PageControl : MonoSingleton<PageControl>
 
         if (mask == firstMask) isBlockFirstMask = isBlock;
         if (mask == secondMask) isBlockSecondMask = isBlock;
+        if (mask == secondMask) panelUnderSecondMask = lastPanel;
         mask.Play(true);
     }
 

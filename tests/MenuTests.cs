@@ -168,14 +168,14 @@ public class MenuTests : HostTest
         Run("click TopPanel GotoIAP");
         Assert.True(IsOpen("IAPPanel") && IsOpen("FirstMask"));
         Assert.True(Get<AudioManager>().audio_click.isPlaying);
-        Run("click FirstMask OnClick");
-        Assert.False(IsOpen("IAPPanel") || IsOpen("FirstMask"));
-        Run("click MainPanel UnitItemList[1].BuyItem", "click SecondMask OnClick");
-        Assert.False(IsOpen("MessageBox") || IsOpen("SecondMask"));
         Run("click AlertPanel Init Title Hello OK");
         Assert.Equal("AlertPanel: Title=Title Hint=Hello BtnText=OK", Line("AlertPanel:"));
         Run("click AlertPanel OnClickBtn");
         Assert.False(IsOpen("AlertPanel") || IsOpen("SecondMask"));
+        Run("click FirstMask OnClick");
+        Assert.False(IsOpen("IAPPanel") || IsOpen("FirstMask"));
+        Run("click MainPanel UnitItemList[1].BuyItem", "click SecondMask OnClick");
+        Assert.False(IsOpen("MessageBox") || IsOpen("SecondMask"));
     }
 
     [Fact]

@@ -306,7 +306,7 @@ public class RunTests : HostTest
         Assert.Empty(Active("Explosion_Pool"));
         Assert.Equal(y, Get<DevourererLogic>().transform.position.y);
         var steps = new[] { "click InGamePanel BtnTurnLeftPress", "click InGamePanel BtnTurnLeftRelease", "tap", "tap", "press s", "release s", "slot 1 1", "slot 0 2",
-            "send btn_Fridge OnClick", "click InGamePanel OnClick_Pause", "click PausePanel OnClick_Close", "debug Die", "wait 0.1", "tap" };
+            "send btn_Fridge OnClick", "click InGamePanel OnClick_Pause", "send FirstMask OnClick", "debug Die", "wait 0.1", "tap" };
         var seen = new List<string>();
         foreach (string step in steps)
         {
