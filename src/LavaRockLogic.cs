@@ -76,26 +76,26 @@ public class LavaRockLogic : MonoBehaviour
         Exploded = true;
 
 
+        if (Mathf.Abs(myTransform.position.y) > 1400f)
+        {
+            radius = 5f;
+        }
+        else if (Mathf.Abs(myTransform.position.y) > 1000f)
+        {
+            radius = 4.5f;
+        }
+        else if (Mathf.Abs(myTransform.position.y) > 600f)
+        {
+            radius = 3.5f;
+        }
+        else
+        {
+            radius = 3f;
+        }
         Collider2D[] cols = Physics2D.OverlapCircleAll(myTransform.position, radius);
         foreach (Collider2D col in cols)
         {
             float heatScale = 0.1f;
-            if (Mathf.Abs(myTransform.position.y) > 1400f)
-            {
-                radius = 5f;
-            }
-            else if (Mathf.Abs(myTransform.position.y) > 1000f)
-            {
-                radius = 4.5f;
-            }
-            else if (Mathf.Abs(myTransform.position.y) > 600f)
-            {
-                radius = 3.5f;
-            }
-            else
-            {
-                radius = 3f;
-            }
             Tile _tile = col.GetComponent<Tile>();
             if (_tile != null)
             {

@@ -185,9 +185,17 @@ public class RunTests : HostTest
         Run("wait 0.03");
         Assert.False(rock.activeSelf);
         Assert.InRange(Rig.CurrentHeat - heat, 60, 65);
+        // Below depth 1000 the blast reaches 4.5 away.
+        rock = Active("LavaRock_Pool").First();
+        Tile far = Active("Tile_Pool").First().GetComponent<Tile>();
+        rock.transform.position = new Vector3(0, -1100, 0);
+        far.transform.position = new Vector3(4, -1100, 0);
+        float health = far.Health;
+        Run("wait 0.03", "click LavaRock_Pool Explode");
+        Assert.True(far.Health < health);
         Surrender();
         Run("click RewardPanel ShowLeaderboard");
-        string board = Run("click RewardPanel ShowLeaderboard"); Assert.True(board.Contains("LEADERBOARD_DETONATE_LAVA_ID 2"), board);
+        string board = Run("click RewardPanel ShowLeaderboard"); Assert.True(board.Contains("LEADERBOARD_DETONATE_LAVA_ID 3"), board);
     }
 
     [Fact]
