@@ -43,8 +43,9 @@ public abstract class MonoSingleton<T> : MyBehaviour where T : MonoSingleton<T>
 		{
 			MonoSingleton<T>._Instance = this as T;
 		}
-		MonoSingleton<T>._Instance.Release();
+		Release();
 		CheckEvents();
-		MonoSingleton<T>._Instance = null;
+		if (MonoSingleton<T>._Instance == this)
+			MonoSingleton<T>._Instance = null;
 	}
 }
