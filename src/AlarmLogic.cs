@@ -19,7 +19,7 @@ public class AlarmLogic : MonoBehaviour {
         float heat = m_driller.HeatPercent;
         if (heat > 0.8f) {
             audio.mute = false;
-            m_renderer.color = Color.Lerp(Color.black, Color.red, Mathf.Sin(Time.deltaTime * 10));
+            m_renderer.color = Color.Lerp(Color.black, Color.red, Mathf.Sin(Time.time * 10));
         } else {
             audio.mute = true;
             m_renderer.color = Color.black;

@@ -37,6 +37,10 @@ public class ChartboostManager : MonoSingleton<ChartboostManager>
         {
             canShow = false;
         }
+        else
+        {
+            canShow = true;
+        }
 
         if (!canShow)
         {

@@ -653,6 +653,7 @@ public class DrillerControl : MonoBehaviour
         int texWidth = 400;
         // Keeps the screen aspect: 1920x1080 gives 400 x 225.
         int texHeight = (int)(ratio * texWidth);
+        if (screenshot != null) Destroy(screenshot);
         Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
         screenshot = tex;
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);

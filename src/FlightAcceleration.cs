@@ -63,7 +63,7 @@ public class FlightAcceleration {
 
         // Records which way the screen faced at calibration; getAccelerator2 mirrors both axes
         // when z was zero or above.
-        if (Input.acceleration.z < 0 )
+        if (newNeutralVector3.z < 0 )
         {
             isRightDirection = true;
         }

@@ -36,6 +36,7 @@ public class TextPanel : MonoSingleton<TextPanel>
 
 		goldSprite.gameObject.SetActive(true);
 		goldSprite.alpha = 1;
+		goldSprite.transform.localPosition = Vector3.zero;
 		goldText.text = val;
 		// Holding for the full second first means the fade starts from full opacity.
 		yield return new WaitForSeconds(1);
@@ -66,6 +67,7 @@ public class TextPanel : MonoSingleton<TextPanel>
 
 		diamondSprite.gameObject.SetActive(true);
 		diamondSprite.alpha = 1;
+		diamondSprite.transform.localPosition = Vector3.zero;
 		diamondText.text = val;
 		yield return new WaitForSeconds(1);
 		while(passTime < needTime)
