@@ -8,44 +8,44 @@ public abstract class MonoSingleton<T> : MyBehaviour where T : MonoSingleton<T>
 	{
 		get
 		{
-			if (MonoSingleton<T>._Instance == null)
+			if (_Instance == null)
 			{
-				MonoSingleton<T>._Instance = GameObject.FindObjectOfType(typeof(T)) as T;
-				if (MonoSingleton<T>._Instance == null)
+				_Instance = GameObject.FindObjectOfType(typeof(T)) as T;
+				if (_Instance == null)
 				{
 					Debug.LogWarning("No instance of " + typeof(T).ToString() + ", a temporary one is created.");
-					MonoSingleton<T>._Instance = new GameObject("A Temp Instance of " +
-															   typeof(T).ToString(), typeof(T)).GetComponent<T>();
-					if (MonoSingleton<T>._Instance == null)
+					_Instance = new GameObject("A Temp Instance of " +
+											   typeof(T).ToString(), typeof(T)).GetComponent<T>();
+					if (_Instance == null)
 						Debug.LogError("Problem during the creation of " + typeof(T).ToString());
 				}
 			}
-			return MonoSingleton<T>._Instance;
+			return _Instance;
 		}
 	}
 
 	public static bool Exist()
 	{
-		return (MonoSingleton<T>._Instance != null);
+		return (_Instance != null);
 	}
 
 	void Awake()
 	{
-		if (MonoSingleton<T>._Instance == null)
+		if (_Instance == null)
 		{
-			MonoSingleton<T>._Instance = this as T;
+			_Instance = this as T;
 		}
 	}
 
 	void OnDestroy()
 	{
-		if (MonoSingleton<T>._Instance == null)
+		if (_Instance == null)
 		{
-			MonoSingleton<T>._Instance = this as T;
+			_Instance = this as T;
 		}
 		Release();
 		CheckEvents();
-		if (MonoSingleton<T>._Instance == this)
-			MonoSingleton<T>._Instance = null;
+		if (_Instance == this)
+			_Instance = null;
 	}
 }
