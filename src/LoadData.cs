@@ -65,7 +65,7 @@ public class LoadData : MonoSingleton<LoadData>
 			string text=node.InnerText;
 			string[] strs=text.Split(new char[]{','});
             DrillProperty property = new DrillProperty();
-            property.code = strs[0].ToString();
+            property.code = strs[0];
             property.level = int.Parse(strs[1]);
             property.damage = int.Parse(strs[2]);
             property.heat = int.Parse(strs[3]);
@@ -84,7 +84,7 @@ public class LoadData : MonoSingleton<LoadData>
             // Engine row format: code,level,force,heat,price,spriteName,priceType, in level order.
             string[] strs = text.Split(new char[] { ',' });
             EngineProperty property = new EngineProperty();
-            property.code = strs[0].ToString();
+            property.code = strs[0];
             property.level = int.Parse(strs[1]);
             property.force = int.Parse(strs[2]);
             property.heat = int.Parse(strs[3]);
@@ -102,7 +102,7 @@ public class LoadData : MonoSingleton<LoadData>
             // Fridge rows have no heat column: code,level,cold,price,spriteName,priceType.
             string[] strs = text.Split(new char[] { ',' });
             FridgeProperty property = new FridgeProperty();
-            property.code = strs[0].ToString();
+            property.code = strs[0];
             property.level = int.Parse(strs[1]);
             property.cold = int.Parse(strs[2]);
             property.price = int.Parse(strs[3]);
@@ -119,7 +119,7 @@ public class LoadData : MonoSingleton<LoadData>
             // Laser rows use the same layout and ordering as drill rows.
             string[] strs = text.Split(new char[] { ',' });
             LaserProperty property = new LaserProperty();
-            property.code = strs[0].ToString();
+            property.code = strs[0];
             property.level = int.Parse(strs[1]);
             property.damage = int.Parse(strs[2]);
             property.heat = int.Parse(strs[3]);
@@ -183,7 +183,6 @@ public class LoadData : MonoSingleton<LoadData>
 
         XmlElement xe = xd.DocumentElement;
         
-        XmlNodeList xnl = xe.SelectNodes("/TileSprites");
         // Each child of the root is a TileName and each grandchild's text is one sprite name. A
         // repeated tile element throws on Add.
         foreach (XmlNode node in xe.ChildNodes)
@@ -287,8 +286,7 @@ public class LoadData : MonoSingleton<LoadData>
         if (tileSpriteName.ContainsKey(tileName) && tileSpriteName[tileName].Count > 0)
         {
             // Uniform random pick; the int overload of Random.Range excludes the max.
-            string result = tileSpriteName[tileName][UnityEngine.Random.Range(0, tileSpriteName[tileName].Count)];
-            return result;
+            return tileSpriteName[tileName][UnityEngine.Random.Range(0, tileSpriteName[tileName].Count)];
         }
         else
         {
@@ -320,20 +318,16 @@ public class LoadData : MonoSingleton<LoadData>
         {
             case UnitNames.DrillHead:
                 // Level is a 1-based list position; out of range throws.
-                DrillProperty drillProperty = (DrillProperty)drillDatas[level - 1];
-                property = drillProperty;
+                property = drillDatas[level - 1];
                 break;
             case UnitNames.Engine:
-                EngineProperty engineProperty = (EngineProperty)engineDatas[level - 1];
-                property = engineProperty;
+                property = engineDatas[level - 1];
                 break;
             case UnitNames.Fridge:
-                FridgeProperty fridgeProperty = (FridgeProperty)fridgeDatas[level - 1];
-                property = fridgeProperty;
+                property = fridgeDatas[level - 1];
                 break;
             case UnitNames.Laser:
-                LaserProperty laserProperty = (LaserProperty)laserDatas[level - 1];
-                property = laserProperty;
+                property = laserDatas[level - 1];
                 break;
             // Unit names not listed return null.
             default:
