@@ -36,7 +36,7 @@ public class DrillHeadControl : UnitBase
     protected override void Init()
     {
         audio.Play();
-        damage = (property as DrillProperty).damage+30;
+        damage = (property as DrillProperty).damage+Constant.Damage_Engine;
         heat = (property as DrillProperty).heat;
         m_driller.AddHeat(heat);
     }

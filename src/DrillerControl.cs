@@ -371,8 +371,8 @@ public class DrillerControl : MonoBehaviour
 
     private bool CanRevive()
     {
-        int needGold = 500;
-        int needDiamond = 5;
+        int needGold = Constant.Revive_Gold;
+        int needDiamond = Constant.Revive_Diamond;
         // Revive is offered if the player can pay either 500 gold or 5 diamonds.
         if (Utils.IsCanBuy(PriceType.gold, needGold) || Utils.IsCanBuy(PriceType.diamond, needDiamond))
             return true;

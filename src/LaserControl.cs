@@ -33,7 +33,7 @@ public class LaserControl : UnitBase {
     private void Fire()
     {
         // Casts only against layer 8.
-        int playerLayer = 1 << 8;
+        int playerLayer = 1 << Constant.Layer_Terrain;
         Ray2D ray = new Ray2D(laserEmitterSprite.transform.position, -laserEmitterSprite.transform.up);
 
         RaycastHit2D hit2D = Physics2D.Raycast(laserEmitterSprite.transform.position, -laserEmitterSprite.transform.up, laserDis, playerLayer);
@@ -126,7 +126,7 @@ public class LaserControl : UnitBase {
 
         laserEmitterSprite.SetSprite(property.spriteName);
         // Each laser deals 2 more damage than its property value.
-        damage = property.damage + 2;
+        damage = property.damage + Constant.Damage_Laser;
         heat = property.heat;
         
         m_driller.AddHeat(heat);

@@ -129,7 +129,7 @@ public class LavaRockLogic : MonoBehaviour
                 float dist = (col.transform.position - myTransform.position).magnitude;
                 float modifier = 1 - dist / radius;
                 modifier = Mathf.Clamp01(modifier);
-                m_driller.CurrentHeat += 500f * heatScale * modifier;
+                m_driller.CurrentHeat += DrillerControl.MaxHeat * heatScale * modifier;
             }
         }
         Messenger.Broadcast("LavaExplosion");

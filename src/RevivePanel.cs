@@ -96,7 +96,7 @@ public class RevivePanel : MonoBehaviour
 		reviveTime++;
 		// The price rises in a straight line: the 1st offer costs 500 gold or 5 diamonds, and the
 		// 3rd costs 1500 or 15.
-		Context.Gold = 500 * reviveTime;
-		Context.Diamond = 5 * reviveTime;
+		Context.Gold = Constant.Revive_Gold * reviveTime;
+		Context.Diamond = Constant.Revive_Diamond * reviveTime;
 	}
 }

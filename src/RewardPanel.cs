@@ -127,7 +127,7 @@ public class RewardPanel : MonoSingleton<RewardPanel>
 
 		// The share bubble is hidden once 3 shares have been made today.
 		if(Utils.GetTodayDate() == MonoSingleton<PlayerInfo>.inst.player.LastShareDate
-		   && MonoSingleton<PlayerInfo>.inst.player.ShareTime >= 3)
+		   && MonoSingleton<PlayerInfo>.inst.player.ShareTime >= Constant.maxShareTime)
 		{
 			shareBubble.SetActive(false);
 		}

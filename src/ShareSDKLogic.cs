@@ -67,7 +67,7 @@ public class ShareSDKLogic : MonoSingleton<ShareSDKLogic> {
         string todayDate = Utils.GetTodayDate();
         if (MonoSingleton<PlayerInfo>.inst.player.LastShareDate == todayDate)
         {
-            if (3 > MonoSingleton<PlayerInfo>.inst.player.ShareTime)
+            if (Constant.maxShareTime > MonoSingleton<PlayerInfo>.inst.player.ShareTime)
             {
                 isFirst = true;
             }
@@ -81,9 +81,9 @@ public class ShareSDKLogic : MonoSingleton<ShareSDKLogic> {
         MonoSingleton<PlayerInfo>.inst.player.ShareTime++;
         if (isFirst)
         {
-            EtceteraAndroid.showAlert(LanguageManager.inst.GetValue("shareSuccessTitle"),LanguageManager.inst.GetValue("shareSuccessMessage")+LanguageManager.inst.GetValue("shareGetDiamonds",2,200),LanguageManager.inst.GetValue("OK"));
-            MonoSingleton<PlayerInfo>.inst.player.Diamond += 2;
-            MonoSingleton<PlayerInfo>.inst.player.Gold += 200;
+            EtceteraAndroid.showAlert(LanguageManager.inst.GetValue("shareSuccessTitle"),LanguageManager.inst.GetValue("shareSuccessMessage")+LanguageManager.inst.GetValue("shareGetDiamonds",Constant.shareDiamondReward,Constant.shareGoldReward),LanguageManager.inst.GetValue("OK"));
+            MonoSingleton<PlayerInfo>.inst.player.Diamond += Constant.shareDiamondReward;
+            MonoSingleton<PlayerInfo>.inst.player.Gold += Constant.shareGoldReward;
         }
         else
         {

@@ -95,7 +95,7 @@ public class Tile : MonoBehaviour
             if (MainGameLogic.Exist())
             {
                 float val = MainGameLogic.inst.drillControl.VelocityPercent;
-                float DAMAGE = val* (_drillhead.damage - 30 - 8f);
+                float DAMAGE = val* (_drillhead.damage - Constant.Damage_Engine - 8f);
             Damage(DAMAGE);
             }
           
