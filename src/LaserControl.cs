@@ -32,11 +32,10 @@ public class LaserControl : UnitBase {
 
     private void Fire()
     {
-        // Casts only against layer 8.
-        int playerLayer = 1 << Constant.Layer_Terrain;
-        Ray2D ray = new Ray2D(laserEmitterSprite.transform.position, -laserEmitterSprite.transform.up);
+        // Casts only against the terrain layer.
+        int terrainLayer = 1 << Constant.Layer_Terrain;
 
-        RaycastHit2D hit2D = Physics2D.Raycast(laserEmitterSprite.transform.position, -laserEmitterSprite.transform.up, laserDis, playerLayer);
+        RaycastHit2D hit2D = Physics2D.Raycast(laserEmitterSprite.transform.position, -laserEmitterSprite.transform.up, laserDis, terrainLayer);
         
         if (hit2D.collider != null)
         {

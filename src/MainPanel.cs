@@ -74,8 +74,8 @@ public class MainPanel : MonoBehaviour {
         unitGrid.Reposition();
 
         int level = 1;
-        UnitProperyBase cdt = MonoSingleton<PlayerInfo>.inst.GetCurrentProperty(unitName);
-        Context.CurrentUnitSpriteName = cdt.spriteName;
+        UnitProperyBase currentProperty = MonoSingleton<PlayerInfo>.inst.GetCurrentProperty(unitName);
+        Context.CurrentUnitSpriteName = currentProperty.spriteName;
         // Cleared first; only Engine and Laser turn the background back on below.
         Context.VisibleUnitBack = false;
 

@@ -197,33 +197,33 @@ public class MessageBox : MonoSingleton<MessageBox> {
         switch (name) {
             case UnitNames.DrillHead:
                 // Values carry a sign prefix; for example, a damage of 5 shows as "+5".
-                Context.Val1 = ("+" + ((DrillProperty)p).damage.ToString());
+                Context.Val1 = "+" + ((DrillProperty)p).damage.ToString();
                 Context.Hint1 = "DamageUnit";
-                Context.Val2 = ("+" + ((DrillProperty)p).heat.ToString());
+                Context.Val2 = "+" + ((DrillProperty)p).heat.ToString();
                 Context.ValColor2 = Color.red;
                 Context.Hint2 = "HeatUnit";
                 break;
             case UnitNames.Engine:
-                Context.Val1 = ("+" + ((EngineProperty)p).force.ToString());
+                Context.Val1 = "+" + ((EngineProperty)p).force.ToString();
                 Context.Hint1 = "SpeedUnit";
-                Context.Val2 = ("+" + ((EngineProperty)p).heat.ToString());
+                Context.Val2 = "+" + ((EngineProperty)p).heat.ToString();
                 Context.ValColor2 = Color.red;
                 Context.Hint2 = "HeatUnit";
                 break;
             case UnitNames.Laser:
-                Context.Val1 = ("+" + ((LaserProperty)p).damage.ToString());
+                Context.Val1 = "+" + ((LaserProperty)p).damage.ToString();
                 Context.Hint1 = "DamageUnit";
-                Context.Val2 = ("+" + ((LaserProperty)p).heat.ToString());
+                Context.Val2 = "+" + ((LaserProperty)p).heat.ToString();
                 Context.ValColor2 = Color.red;
                 Context.Hint2 = "HeatUnit";
                 break;
             case UnitNames.Fridge:
                 // The fridge lowers heat, so its one value shows with a minus sign and the second
                 // line is blank.
-                Context.Val1 = ("-" + ((FridgeProperty)p).cold.ToString());
+                Context.Val1 = "-" + ((FridgeProperty)p).cold.ToString();
                 Context.Hint1 = "HeatUnit";
-                Context.Val2 = (string.Empty);
-                Context.Hint2 = (string.Empty);
+                Context.Val2 = string.Empty;
+                Context.Hint2 = string.Empty;
                 break;
         }
         // The hints were set as language keys above and are replaced with localized text here,

@@ -248,7 +248,6 @@ public class RewardPanel : MonoSingleton<RewardPanel>
 	IEnumerator PlayNewRecord()
 	{
 		newScoreTween.Play(true);
-		float time = Time.realtimeSinceStartup;
 		yield return null;
 		audio.Play();
 	}

@@ -11,10 +11,10 @@ public class ShareSDKLogic : MonoSingleton<ShareSDKLogic> {
 
         MyDebug.Debug.Log("000");
         ShareSDK.setPlatformConfig(PlatformType.SMS, null);
-        Hashtable socialWaniConfig = new Hashtable();
-        socialWaniConfig.Add("api_key", "YOUR_FACEBOOK_API_KEY");
-        socialWaniConfig.Add("app_secret", "YOUR_FACEBOOK_APP_SECRET");
-        ShareSDK.setPlatformConfig(PlatformType.Facebook, socialWaniConfig);
+        Hashtable facebookConfig = new Hashtable();
+        facebookConfig.Add("api_key", "YOUR_FACEBOOK_API_KEY");
+        facebookConfig.Add("app_secret", "YOUR_FACEBOOK_APP_SECRET");
+        ShareSDK.setPlatformConfig(PlatformType.Facebook, facebookConfig);
 
         Hashtable twitterDevInfo = new Hashtable ();
         twitterDevInfo.Add ("consumer_key", "YOUR_TWITTER_CONSUMER_KEY");

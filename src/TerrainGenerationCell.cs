@@ -229,8 +229,7 @@ public class TerrainGenerationCell : MonoBehaviour {
 
     GameObject GetTile(TileName tileName, int level)
     {
-        GameObject foreTile = null;
-        foreTile = MonoSingleton<PoolManager>.inst.GetObject("Tile");
+        GameObject foreTile = MonoSingleton<PoolManager>.inst.GetObject("Tile");
         Tile tileScript = foreTile.GetComponent<Tile>();
         TileProperty tileProperty = MonoSingleton<LoadData>.inst.GetTileProperty(1, tileName);
         tileScript.InitTile(tileProperty,level);

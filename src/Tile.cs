@@ -95,8 +95,8 @@ public class Tile : MonoBehaviour
             if (MainGameLogic.Exist())
             {
                 float val = MainGameLogic.inst.drillControl.VelocityPercent;
-                float DAMAGE = val* (_drillhead.damage - Constant.Damage_Engine - 8f);
-            Damage(DAMAGE);
+                float damage = val* (_drillhead.damage - Constant.Damage_Engine - 8f);
+            Damage(damage);
             }
           
 

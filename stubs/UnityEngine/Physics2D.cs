@@ -82,11 +82,6 @@ namespace UnityEngine
         public Vector2 relativeVelocity { get; internal set; }
     }
 
-    public struct Ray2D
-    {
-        public Ray2D(Vector2 origin, Vector2 direction) { }
-    }
-
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
