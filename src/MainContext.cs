@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataAlpha;
 using EZData;
 
 /// <summary>

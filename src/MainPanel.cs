@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using EZData;
-using DataAlpha;
 
 public class MainPanel : MonoBehaviour {
     public NguiRootContext View;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using DataAlpha;
 
 /// <summary>
 /// Text and button visibility for the dialog shown when the player cannot afford something.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using DataAlpha;
 
 public class NoMoneyPanel : MonoSingleton<NoMoneyPanel>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using DataAlpha;
 
 /// <summary>
 /// Gold and diamond balances shown in the top bar, plus the entry point to the shop.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataAlpha;
 
 /// <summary>
 /// Builds the card data for one unit at one level from the loaded unit tables and the player's

@@ -56,10 +56,3 @@ namespace EZData
     {
     }
 }
-
-namespace DataAlpha
-{
-    class Placeholder
-    {
-    }
-}
