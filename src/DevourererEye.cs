@@ -5,7 +5,7 @@ public class DevourererEye : MonoBehaviour {
     private GameObject m_driller;
     // Use this for initialization
     void Start () {
-        m_driller = GameObject.Find("Driller").gameObject;
+        m_driller = GameObject.Find("Driller");
     }
 
     void FixedUpdate () {

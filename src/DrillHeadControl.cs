@@ -43,9 +43,6 @@ public class DrillHeadControl : UnitBase
 
     protected override void InitProperty()
     {
-       
-        {
-            property = MonoSingleton<LoadData>.inst.GetUnitProperty(UnitNames.DrillHead, MonoSingleton<PlayerInfo>.inst.player.DrillLevel);
-        }
+        property = MonoSingleton<LoadData>.inst.GetUnitProperty(UnitNames.DrillHead, MonoSingleton<PlayerInfo>.inst.player.DrillLevel);
     }
 }

@@ -175,16 +175,13 @@ public class TerrainGenerationCell : MonoBehaviour {
 
                     if (hasOre&&tileScript != null)
                     {
-                        
-                        {
-                            GameObject oreTile = MonoSingleton<PoolManager>.inst.GetObject(oreName.ToString());
-                            oreTile.transform.parent = myTransform;
-                            oreTile.transform.localEulerAngles = new Vector3(0f, 0f, Random.Range(0, 4) * 90);
-                            oreTile.transform.localPosition = new Vector3(x, y);
-                            OreTileLogic oreTileLogic = oreTile.GetComponent<OreTileLogic>();
-                            oreTileLogic.block = myTransform;
-                            tileScript.oreTileLogic = oreTileLogic;
-                        }
+                        GameObject oreTile = MonoSingleton<PoolManager>.inst.GetObject(oreName.ToString());
+                        oreTile.transform.parent = myTransform;
+                        oreTile.transform.localEulerAngles = new Vector3(0f, 0f, Random.Range(0, 4) * 90);
+                        oreTile.transform.localPosition = new Vector3(x, y);
+                        OreTileLogic oreTileLogic = oreTile.GetComponent<OreTileLogic>();
+                        oreTileLogic.block = myTransform;
+                        tileScript.oreTileLogic = oreTileLogic;
                     }
                 }
 

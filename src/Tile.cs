@@ -35,38 +35,34 @@ public class Tile : MonoBehaviour
     public void InitTile(TileProperty tileProperty,int level)
     {
         tileType = TileType.Tile;
-        
+        collider.enabled = true;
+        string tileSpriteName = MonoSingleton<LoadData>.inst.GetTileSpriteName(tileProperty.tileName);
+        m_sprite.SetSprite(tileSpriteName);
+        tileName = tileProperty.tileName;
+        Health = tileProperty.durable+1.5f*(level-1);
+        OrgHealth = Health;
+        m_baseHealth = Health;
+        orgColor = Random.Range(0.5f, 1.5f) * Color.white;
+        orgColor.a = 1f;
+        m_sprite.color = orgColor;
+        oreTileLogic = null;
+        block = null;
+        switch (tileProperty.tileName)
         {
-            collider.enabled = true;
-            string tileSpriteName = MonoSingleton<LoadData>.inst.GetTileSpriteName(tileProperty.tileName);
-            m_sprite.SetSprite(tileSpriteName);
-            tileName = tileProperty.tileName;
-            Health = tileProperty.durable+1.5f*(level-1);
-            OrgHealth = Health;
-            m_baseHealth = Health;
-            orgColor = Random.Range(0.5f, 1.5f) * Color.white;
-            orgColor.a = 1f;
-            m_sprite.color = orgColor;
-            oreTileLogic = null;
-            block = null;
-            switch (tileProperty.tileName)
-            {
-                case TileName.Dirt:
-                    debrisName = TileDebris.DirtDebris;
-                    break;
-                case TileName.HardIce:
-                case TileName.Ice:
-                    debrisName = TileDebris.IceDebris;
-                    break;
-                case TileName.Stone:
-                    debrisName = TileDebris.StoneDebris;
-                    break;
-                case TileName.TempleBlock:
-                    debrisName = TileDebris.TempleDebris;
-                    break;
-            }
-            
-        } 
+            case TileName.Dirt:
+                debrisName = TileDebris.DirtDebris;
+                break;
+            case TileName.HardIce:
+            case TileName.Ice:
+                debrisName = TileDebris.IceDebris;
+                break;
+            case TileName.Stone:
+                debrisName = TileDebris.StoneDebris;
+                break;
+            case TileName.TempleBlock:
+                debrisName = TileDebris.TempleDebris;
+                break;
+        }
     }
 
     void OnTriggerStay2D(Collider2D _colision)
